@@ -108,6 +108,7 @@ public class FBActionHandler : MonoBehaviour
     }
     public void GetRequests()
     {
+        FB.API("/me/apprequests", HttpMethod.GET, RequestResponse);
     }
     public void CheckFBConnection()
     {
@@ -321,6 +322,7 @@ public class FBActionHandler : MonoBehaviour
         FBManager.Instance.scoresList = null;
         FBManager.Instance.friendList = null;
         FBManager.Instance.QueryScores();
+        StartCoroutine(WaitForLoadScorePanel());
         GetInvitableFriends();
     }
 
@@ -509,7 +511,7 @@ public class FBActionHandler : MonoBehaviour
             // entry gives rank 3.
             if (myID == FBManager.Instance.ID)
             {
-                FBPlayerData.userRank = userCount;
+                userRank = userCount;
 
             }
 
@@ -534,12 +536,14 @@ public class FBActionHandler : MonoBehaviour
             return;
 
         myScore = score;
-        // Sends only when publish_actions is already granted. Otherwise the score is kept but not
-        // sent here.
+        // Sends at once when publish_actions is already granted. Otherwise it asks for it, and
+        // PublishAuthCallBack sends the kept score.
         if (AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
         {
             FBManager.Instance.SendScore(score);
         }
+        else
+            FB.LogInWithPublishPermissions(new List<string> { "publish_actions" }, PublishAuthCallBack);
     }
     void PublishAuthCallBack(ILoginResult result)
     {

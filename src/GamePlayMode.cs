@@ -1,0 +1,3 @@
+public enum GamePlayMode {
+	CLASSIC, MIX, NONSTOP
+}

@@ -1,0 +1,7 @@
+namespace Notification
+{
+    public enum TYPE
+    {
+        ERROR
+    }
+}

@@ -1,0 +1,160 @@
+// Stand-in for Unity's renderers, camera, animation, audio, textures, application, Android device, UI and scenes, kept as state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+        Dictionary<string, Color> c = new();
+        public void SetColor(string n, Color v) => c[n] = v;
+    }
+
+    public class Renderer : Component
+    {
+        public Material material = new();
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Color color = Color.white;
+        public Sprite sprite;
+    }
+
+    public class Camera : Behaviour
+    {
+        public static Camera main => Engine.Comps<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
+    }
+
+    public class Animator : Behaviour
+    {
+        Dictionary<int, bool> p = new();
+        public static int StringToHash(string name) => name.Aggregate(17, (h, c) => h * 31 + c);
+        public void SetTrigger(int id) => p[id] = true;
+        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
+        public void ResetTrigger(int id) => p[id] = false;
+        public bool GetBool(int id) => p.TryGetValue(id, out var v) && v;
+    }
+
+    public class Animation : Behaviour
+    {
+        double end = -1;
+        public float length = 1f;
+        public bool isPlaying => Engine.now < end;
+        public void Play() => end = Engine.now + length;
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public void PlayOneShot(AudioClip clip) => Console.WriteLine("Sound: " + clip.name);
+    }
+
+    public class Texture2D : Object
+    {
+        public int width { get; }
+        public int height { get; }
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public class Sprite : Object
+    {
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            if (rect.x < 0 || rect.y < 0 || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
+                throw new ArgumentException("Could not create sprite: the rect is outside the texture");
+            return new Sprite();
+        }
+    }
+
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static void OpenURL(string url) => Console.WriteLine("Open URL: " + url);
+    }
+
+    public class SerializeField : Attribute
+    {
+    }
+
+    public class HideInInspector : Attribute
+    {
+    }
+
+    public class AndroidJavaObject
+    {
+        internal object v;
+
+        public T GetStatic<T>(string fieldName) => (T)(object)new AndroidJavaObject();
+        public T Get<T>(string fieldName) => (T)v;
+
+        public T Call<T>(string methodName, params object[] args) => (T)(methodName switch
+        {
+            "getInstalledPackages" => new AndroidJavaObject { v = Engine.InstalledPackages.ToList() },
+            "size" => ((List<string>)v).Count,
+            "get" => new AndroidJavaObject { v = ((List<string>)v)[(int)args[0]] },
+            _ => (object)new AndroidJavaObject()
+        });
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className)
+        {
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text = "";
+    }
+
+    public class Image : Behaviour
+    {
+        public Color color = Color.white;
+        public Sprite sprite;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        internal static Scene active = new() { name = "" };
+        internal static string load;
+        public static event Action<Scene> sceneLoaded;
+        public static Scene GetActiveScene() => active;
+        public static void LoadScene(string sceneName) => load = sceneName;
+
+        internal static void Apply()
+        {
+            if (load == null)
+                return;
+            foreach (var g in Engine.objects.ToArray())
+                if (!g.transform.p && !g.kept)
+                    Engine.Kill(g);
+            active = new Scene { name = load };
+            load = null;
+            sceneLoaded?.Invoke(active);
+        }
+    }
+}
