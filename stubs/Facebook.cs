@@ -6,150 +6,151 @@ using Facebook.MiniJSON;
 using UnityEngine;
 using D = System.Collections.Generic.Dictionary<string, object>;
 
-namespace Facebook.Unity;
-
-public delegate void InitDelegate();
-public delegate void FacebookDelegate<T>(T result) where T : IResult;
-public enum HttpMethod { GET, POST, DELETE }
-
-public interface IResult
+namespace Facebook.Unity
 {
-    string Error { get; }
-    string RawResult { get; }
-    bool Cancelled { get; }
-}
+    public delegate void InitDelegate();
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+    public enum HttpMethod { GET, POST, DELETE }
 
-public interface IGraphResult : IResult
-{
-    IDictionary<string, object> ResultDictionary { get; }
-    Texture2D Texture { get; }
-}
-
-public interface ILoginResult : IResult { }
-public interface IShareResult : IResult { }
-public interface IAppRequestResult : IResult { }
-
-public class Result : IGraphResult, ILoginResult, IShareResult, IAppRequestResult
-{
-    public string Error { get; set; }
-    public string RawResult { get; set; }
-    public bool Cancelled { get; set; }
-    public IDictionary<string, object> ResultDictionary { get; set; }
-    public Texture2D Texture { get; set; }
-}
-
-public class AccessToken
-{
-    public static AccessToken CurrentAccessToken { get; internal set; }
-    public string UserId { get; internal set; }
-    public IEnumerable<string> Permissions { get; internal set; }
-}
-
-public static class FB
-{
-    static D G = new D();
-    static FBRunner r;
-
-    public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
-
-    public static void LoadGraph(string json)
+    public interface IResult
     {
-        G = (D)Json.Deserialize(json);
-        LogOut();
+        string Error { get; }
+        string RawResult { get; }
+        bool Cancelled { get; }
     }
 
-    public static void LogOut() => AccessToken.CurrentAccessToken = null;
-
-    public static void Init(string appId, InitDelegate onInitComplete = null) => Later(() => onInitComplete?.Invoke());
-
-    public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
-
-    public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
-
-    public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback) => Answer(callback, () => Graph(query.TrimStart('/').Split('?'), method));
-
-    public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) => Answer(callback, () => Dialog("Share dialog: " + contentURL + " " + contentTitle + " " + contentDescription));
-
-    public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null) => Answer(callback, () => Dialog("App request dialog: " + title + ": " + message + (to == null ? "" : " to " + string.Join(", ", to))));
-
-    static Result Dialog(string line)
+    public interface IGraphResult : IResult
     {
-        Console.WriteLine(line);
-        return Ok(new D());
+        IDictionary<string, object> ResultDictionary { get; }
+        Texture2D Texture { get; }
     }
 
-    static void LogIn(IEnumerable<string> asked, FacebookDelegate<ILoginResult> cb) => Answer(cb, () =>
-    {
-        var t = AccessToken.CurrentAccessToken ?? new AccessToken { UserId = (string)Node("me")["id"], Permissions = new string[0] };
-        t.Permissions = t.Permissions.Union(asked).ToList();
-        AccessToken.CurrentAccessToken = t;
-        return Ok(new D { ["user_id"] = t.UserId });
-    });
+    public interface ILoginResult : IResult { }
+    public interface IShareResult : IResult { }
+    public interface IAppRequestResult : IResult { }
 
-    static D Node(string path) => (D)G[path];
-
-    static Result Graph(string[] q, HttpMethod method)
+    public class Result : IGraphResult, ILoginResult, IShareResult, IAppRequestResult
     {
-        string p = q[0];
-        Func<string, int> arg = k => int.Parse(q[1].Split('&').Select(a => a.Split('=')).First(a => a[0] == k)[1]);
-        var ok = new D { ["success"] = true };
-        if (method == HttpMethod.DELETE)
+        public string Error { get; set; }
+        public string RawResult { get; set; }
+        public bool Cancelled { get; set; }
+        public IDictionary<string, object> ResultDictionary { get; set; }
+        public Texture2D Texture { get; set; }
+    }
+
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; internal set; }
+        public string UserId { get; internal set; }
+        public IEnumerable<string> Permissions { get; internal set; }
+    }
+
+    public static class FB
+    {
+        static D G = new D();
+        static FBRunner r;
+
+        public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
+
+        public static void LoadGraph(string json)
         {
-            bool hit = G.Remove(p);
-            foreach (var n in G.Values.OfType<D>())
-                hit |= n.GetValueOrDefault("data") is List<object> l && l.RemoveAll(i => Equals(((D)i).GetValueOrDefault("id"), p)) > 0;
-            return Ok(ok, hit ? null : "unknown path " + p);
+            G = (D)Json.Deserialize(json);
+            LogOut();
         }
-        if (method == HttpMethod.POST)
+
+        public static void LogOut() => AccessToken.CurrentAccessToken = null;
+
+        public static void Init(string appId, InitDelegate onInitComplete = null) => Later(() => onInitComplete?.Invoke());
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
+
+        public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
+
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback) => Answer(callback, () => Graph(query.TrimStart('/').Split('?'), method));
+
+        public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) => Answer(callback, () => Dialog("Share dialog: " + contentURL + " " + contentTitle + " " + contentDescription));
+
+        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null) => Answer(callback, () => Dialog("App request dialog: " + title + ": " + message + (to == null ? "" : " to " + string.Join(", ", to))));
+
+        static Result Dialog(string line)
         {
-            if (p != "me/scores" || !IsLoggedIn)
-                return Ok(null, "cannot post " + p);
-            var l = (List<object>)Node("app/scores")["data"];
-            var id = AccessToken.CurrentAccessToken.UserId;
-            var e = l.Cast<D>().FirstOrDefault(x => Equals(((D)x["user"])["id"], id));
-            if (e == null)
-                l.Add(e = new D { ["user"] = new D { ["id"] = id, ["name"] = Node("me")["name"] } });
-            e["score"] = (long)arg("score");
-            l.Sort((a, b) => Convert.ToDouble(((D)b)["score"]).CompareTo(Convert.ToDouble(((D)a)["score"])));
-            return Ok(ok);
+            Console.WriteLine(line);
+            return Ok(new D());
         }
-        if (p.EndsWith("/picture"))
-            return Ok(new D(), null, new Texture2D(arg("width"), arg("height")));
-        return G.ContainsKey(p) ? Ok(G[p]) : Ok(null, "unknown path " + p);
+
+        static void LogIn(IEnumerable<string> asked, FacebookDelegate<ILoginResult> cb) => Answer(cb, () =>
+        {
+            var t = AccessToken.CurrentAccessToken ?? new AccessToken { UserId = (string)Node("me")["id"], Permissions = new string[0] };
+            t.Permissions = t.Permissions.Union(asked).ToList();
+            AccessToken.CurrentAccessToken = t;
+            return Ok(new D { ["user_id"] = t.UserId });
+        });
+
+        static D Node(string path) => (D)G[path];
+
+        static Result Graph(string[] q, HttpMethod method)
+        {
+            string p = q[0];
+            Func<string, int> arg = k => int.Parse(q[1].Split('&').Select(a => a.Split('=')).First(a => a[0] == k)[1]);
+            var ok = new D { ["success"] = true };
+            if (method == HttpMethod.DELETE)
+            {
+                bool hit = G.Remove(p);
+                foreach (var n in G.Values.OfType<D>())
+                    hit |= n.GetValueOrDefault("data") is List<object> l && l.RemoveAll(i => Equals(((D)i).GetValueOrDefault("id"), p)) > 0;
+                return Ok(ok, hit ? null : "unknown path " + p);
+            }
+            if (method == HttpMethod.POST)
+            {
+                if (p != "me/scores" || !IsLoggedIn)
+                    return Ok(null, "cannot post " + p);
+                var l = (List<object>)Node("app/scores")["data"];
+                var id = AccessToken.CurrentAccessToken.UserId;
+                var e = l.Cast<D>().FirstOrDefault(x => Equals(((D)x["user"])["id"], id));
+                if (e == null)
+                    l.Add(e = new D { ["user"] = new D { ["id"] = id, ["name"] = Node("me")["name"] } });
+                e["score"] = (long)arg("score");
+                l.Sort((a, b) => Convert.ToDouble(((D)b)["score"]).CompareTo(Convert.ToDouble(((D)a)["score"])));
+                return Ok(ok);
+            }
+            if (p.EndsWith("/picture"))
+                return Ok(new D(), null, new Texture2D(arg("width"), arg("height")));
+            return G.ContainsKey(p) ? Ok(G[p]) : Ok(null, "unknown path " + p);
+        }
+
+        static Result Ok(object body, string error = null, Texture2D texture = null)
+        {
+            var raw = Json.Serialize(error == null ? body : new D { ["error"] = error });
+            return new Result { Error = error, RawResult = raw, ResultDictionary = (D)Json.Deserialize(raw), Texture = texture };
+        }
+
+        static void Answer<T>(FacebookDelegate<T> cb, Func<Result> f) where T : IResult
+        {
+            var res = Application.internetReachability == NetworkReachability.NotReachable ? Ok(null, "network unreachable") : f();
+            Later(() => cb?.Invoke((T)(object)res));
+        }
+
+        static void Later(Action a)
+        {
+            if (r == null)
+                r = new GameObject("~Facebook").AddComponent<FBRunner>();
+            r.queue.Add(a);
+        }
     }
 
-    static Result Ok(object body, string error = null, Texture2D texture = null)
+    class FBRunner : MonoBehaviour
     {
-        var raw = Json.Serialize(error == null ? body : new D { ["error"] = error });
-        return new Result { Error = error, RawResult = raw, ResultDictionary = (D)Json.Deserialize(raw), Texture = texture };
-    }
+        internal List<Action> queue = new List<Action>(), due = new List<Action>();
 
-    static void Answer<T>(FacebookDelegate<T> cb, Func<Result> f) where T : IResult
-    {
-        var res = Application.internetReachability == NetworkReachability.NotReachable ? Ok(null, "network unreachable") : f();
-        Later(() => cb?.Invoke((T)(object)res));
-    }
+        void Awake() => DontDestroyOnLoad(gameObject);
 
-    static void Later(Action a)
-    {
-        if (r == null)
-            r = new GameObject("~Facebook").AddComponent<FBRunner>();
-        r.queue.Add(a);
-    }
-}
+        // FixedUpdate opens a frame: what was asked before is answered in its Update.
+        void FixedUpdate() => (due, queue) = (queue, due);
 
-class FBRunner : MonoBehaviour
-{
-    internal List<Action> queue = new List<Action>(), due = new List<Action>();
-
-    void Awake() => DontDestroyOnLoad(gameObject);
-
-    // FixedUpdate opens a frame: what was asked before is answered in its Update.
-    void FixedUpdate() => (due, queue) = (queue, due);
-
-    void Update()
-    {
-        due.ForEach(a => a());
-        due.Clear();
+        void Update()
+        {
+            due.ForEach(a => a());
+            due.Clear();
+        }
     }
 }

@@ -2,22 +2,23 @@
 using System.Linq;
 using System.Text.Json;
 
-namespace Facebook.MiniJSON;
-
-public static class Json
+namespace Facebook.MiniJSON
 {
-    public static object Deserialize(string json) => V(JsonDocument.Parse(json).RootElement);
-
-    public static string Serialize(object obj) => JsonSerializer.Serialize(obj);
-
-    static object V(JsonElement e) => e.ValueKind switch
+    public static class Json
     {
-        JsonValueKind.Object => e.EnumerateObject().ToDictionary(p => p.Name, p => V(p.Value)),
-        JsonValueKind.Array => e.EnumerateArray().Select(V).ToList(),
-        JsonValueKind.String => e.GetString(),
-        JsonValueKind.Number => e.TryGetInt64(out var l) ? l : (object)e.GetDouble(),
-        JsonValueKind.True => true,
-        JsonValueKind.False => false,
-        _ => null
-    };
+        public static object Deserialize(string json) => V(JsonDocument.Parse(json).RootElement);
+
+        public static string Serialize(object obj) => JsonSerializer.Serialize(obj);
+
+        static object V(JsonElement e) => e.ValueKind switch
+        {
+            JsonValueKind.Object => e.EnumerateObject().ToDictionary(p => p.Name, p => V(p.Value)),
+            JsonValueKind.Array => e.EnumerateArray().Select(V).ToList(),
+            JsonValueKind.String => e.GetString(),
+            JsonValueKind.Number => e.TryGetInt64(out var l) ? l : (object)e.GetDouble(),
+            JsonValueKind.True => true,
+            JsonValueKind.False => false,
+            _ => null
+        };
+    }
 }

@@ -19,6 +19,19 @@ public class SocialTests : TestBase
     }
 
     [Fact]
+    public void LoginPressedBeforeIsRestoredOnceTheSdkIsReady()
+    {
+        PlayerPrefs.SetInt("FBLoginPressed", 1);
+        Engine.Run(2f);
+        Assert.StartsWith("Ben=Score    42,You=", Board());
+        Engine.Reset();
+        Scenes.Boot(Graph, 7);
+        Cmd("FB FBLogin");
+        Engine.Run(2f);
+        Assert.Equal(25, Balance);
+    }
+
+    [Fact]
     public void PendingGiftShowsTheNotificationCreditsAndIsDeleted()
     {
         Login();
