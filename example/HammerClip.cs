@@ -3,8 +3,11 @@ using System.Collections;
 
 // Plays the hammer's hit clip as Unity's Animator would: a drop onto the pins' line, then the clip's event.
 public class HammerClip : MonoBehaviour {
+	Animator a;
+	void Start () {
+		a = GetComponent<Animator> ();
+	}
 	void Update () {
-		Animator a = GetComponent<Animator> ();
 		if (a.GetBool (Hammer.HAMMER_HIT_KEY)) {
 			a.ResetTrigger (Hammer.HAMMER_HIT_KEY);
 			StartCoroutine (Hit ());

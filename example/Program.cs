@@ -55,12 +55,11 @@ public static class Program {
 					Texts (r.transform);
 		} else {
 			int n;
+			GameObject g = GameObject.Find (w[0]);
 			if (w.Length < 3)
-				GameObject.Find (w[0]).SendMessage (w[1]);
-			else if (int.TryParse (w[2], out n))
-				GameObject.Find (w[0]).SendMessage (w[1], n);
+				g.SendMessage (w[1]);
 			else
-				GameObject.Find (w[0]).SendMessage (w[1], w[2]);
+				g.SendMessage (w[1], int.TryParse (w[2], out n) ? n : (object)w[2]);
 		}
 	}
 }
