@@ -428,7 +428,7 @@ public class FBActionHandler : MonoBehaviour
                        {
                            if (pictureResult.Error == null)
                            {
-                               spriteList.Add(myID, Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), new Vector2(0, 0)));
+                               spriteList[myID] = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), new Vector2(0, 0));
                                playerData.profilePic = spriteList[myID];
                            }
                            counter++;
@@ -490,9 +490,7 @@ public class FBActionHandler : MonoBehaviour
                                   {
                                       if (pictureResult.Error == null)
                                       {
-                                          // Add throws if the id is already present, which happens
-                                          // if two fetches for one id both finish.
-                                          spriteList.Add(myID, Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), new Vector2(0, 0)));
+                                          spriteList[myID] = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), new Vector2(0, 0));
                                           playerData.profilePic = spriteList[myID];
                                       }
 

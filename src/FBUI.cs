@@ -18,6 +18,10 @@ public class FBUI : MonoBehaviour
     public void ShowFriends()
     {
         FBActionHandler handler = FBActionHandler.Instance;
+        if (!FBManager.Instance.IsLoggedIn || FBManager.Instance.scoresList == null)
+        {
+            return;
+        }
         // LoadFriends appends the friends with no score after the scored players.
         int scored = FBManager.Instance.scoresList.Count;
         if (FBManager.Instance.friendList != null)

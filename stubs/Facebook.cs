@@ -66,7 +66,7 @@ namespace Facebook.Unity
 
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
 
-        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback) => Answer(callback, () => Graph(query.TrimStart('/').Split('?'), method));
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback) => Answer(callback, () => IsLoggedIn ? Graph(query.TrimStart('/').Split('?'), method) : Ok(null, "no access token"));
 
         public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) => Answer(callback, () => Dialog("Share dialog: " + contentURL + " " + contentTitle + " " + contentDescription));
 

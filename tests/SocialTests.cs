@@ -105,6 +105,20 @@ public class SocialTests : TestBase
     }
 
     [Fact]
+    public void FriendsBeforeLoginLeaveTheBoardEmptyAndTwoLoginsBuildOneBoard()
+    {
+        Engine.Run(0.1f);
+        Cmd("FB LoadScore");
+        Cmd("FB GetFriends");
+        Engine.Run(1.5f);
+        Assert.Equal("", Board());
+        Cmd("FB FBLogin");
+        Cmd("FB FBLogin");
+        Engine.Run(2f);
+        Assert.Equal("Ben=Score    42,You=Score    17,Cleo=Score    9,Dev=", Board());
+    }
+
+    [Fact]
     public void RequestWithoutAnObjectIsOnlyDeleted()
     {
         FB.LoadGraph(Graph.Replace(", \"object\": {\"id\": \"555\", \"type\": \"gift\"}", ""));
