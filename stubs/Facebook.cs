@@ -102,7 +102,7 @@ namespace Facebook.Unity
             }
             if (method == HttpMethod.POST)
             {
-                if (p != "me/scores" || !IsLoggedIn)
+                if (p != "me/scores")
                     return Ok(null, "cannot post " + p);
                 var l = (List<object>)Node("app/scores")["data"];
                 var id = AccessToken.CurrentAccessToken.UserId;
