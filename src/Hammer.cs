@@ -20,8 +20,8 @@ public class Hammer : MonoBehaviour {
 	bool gotPowerup = false;
 	bool bigHammer = false;
 	/// <summary>
-	/// Pin hits left before Reset runs, while the big hammer is on or time runs at half speed or
-	/// slower.
+	/// Pin hits left before Reset runs, while the big hammer is on or time runs at the slowdown's
+	/// 0.7 speed or slower.
 	/// </summary>
 	int bigHammerFound = 6;
 	bool notHere = false;
@@ -72,9 +72,10 @@ public class Hammer : MonoBehaviour {
 	}
 	void KeepRotation()
 	{
-		// Stops the loop once pins stop moving; otherwise it calls itself again every 12 to 18
-		// seconds.
+		// Stops the loop once pins stop moving, so that the next pin hit can start it again;
+		// otherwise it calls itself again every 12 to 18 seconds.
 		if (!PinManager.Instance.isToMove) {
+			isRotating = false;
 			return;
 		}
 		float speedFactor = 1.5f;
@@ -256,13 +257,13 @@ public class Hammer : MonoBehaviour {
 				}
 				// Slowed time also uses up the countdown, so a slowdown ends after a few pin hits
 				// and not only after its timer.
-				if (Time.timeScale <= 0.5f) {
+				if (Time.timeScale <= 0.7f) {
 					bigHammerFound--;
 					if (bigHammerFound <= 0) {
 						Invoke ("Reset", 0.05f);
 					}
 				}
-				// Swaying starts once, after the score passes 10, and never in the tutorial.
+				// Swaying starts after the score passes 10, again after it stops, and never in the tutorial.
 				if (ScoreManager.score > 10 && !isRotating && !GlobalData.isInTutorial) {
 					isRotating = true;
 					Invoke ("KeepRotation",Random.Range (2f,4f));
