@@ -251,6 +251,7 @@ public class FBActionHandler : MonoBehaviour
         {
             AndroidJavaObject jo = installedPackages.Call<AndroidJavaObject>("get", i);
             string javaString = jo.Get<string>("packageName");
+            jo.Dispose();
             if (javaString.CompareTo(package) == 0)
             {
                 return true;

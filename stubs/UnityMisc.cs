@@ -98,6 +98,7 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName) => (T)(object)new AndroidJavaObject();
         public T Get<T>(string fieldName) => (T)v;
+        public void Dispose() => v = null;
 
         public T Call<T>(string methodName, params object[] args) => (T)(methodName switch
         {
