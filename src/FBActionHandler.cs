@@ -159,13 +159,17 @@ public class FBActionHandler : MonoBehaviour
                            // request is never listed again on a later fetch.
                            FB.API(obID, HttpMethod.DELETE, delegate (IGraphResult myGraphresult)
                            {
+                                   // A failed delete leaves the request to be listed again, so it
+                                   // is rewarded then and not now.
+                                   if (myGraphresult.Error != null)
+                                       return;
                                    FB.API(Util.GetPictureURL(fromID.ToString(), 128, 128), HttpMethod.GET, delegate (IGraphResult pictureResult)
                                    {
-                                       // If the sender's picture fails to load, no notification is
-                                       // shown even though the request was already deleted.
+                                       // If the sender's picture fails to load, the notification is
+                                       // shown without it, since the request was already deleted.
                                        if (pictureResult.Error != null)
                                        {
-                                          
+                                           GiftNotification.Instance.ShowGiftNotif(fromName, null, starCount);
                                            return;
                                        }
 

@@ -105,7 +105,7 @@ public class SocialTests : TestBase
     }
 
     [Fact]
-    public void FriendsBeforeLoginLeaveTheBoardEmptyAndTwoLoginsBuildOneBoard()
+    public void FriendsBeforeLoginLeaveTheBoardEmptyAndTwoLoginsBuildOneBoardAndCreditTheGiftOnce()
     {
         Engine.Run(0.1f);
         Cmd("FB LoadScore");
@@ -116,6 +116,7 @@ public class SocialTests : TestBase
         Cmd("FB FBLogin");
         Engine.Run(2f);
         Assert.Equal("Ben=Score    42,You=Score    17,Cleo=Score    9,Dev=", Board());
+        Assert.Equal(25, Balance);
     }
 
     [Fact]
