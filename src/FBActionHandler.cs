@@ -425,9 +425,9 @@ public class FBActionHandler : MonoBehaviour
             {
   
 
-                // counter goes up only in picture callbacks, including failed ones.
-                // FRIENDLIST_LOADED fires when that count reaches UserCount. Cached sprites never
-                // reach this callback.
+                // counter goes up in picture callbacks, including failed ones, and for cached
+                // sprites. FRIENDLIST_LOADED fires when that count reaches UserCount, after the loop
+                // when every sprite was cached.
                 FB.API(Util.GetPictureURL(myID, 128, 128), HttpMethod.GET,
                        delegate (IGraphResult pictureResult)
                        {
@@ -449,10 +449,14 @@ public class FBActionHandler : MonoBehaviour
             else
             {
                 playerData.profilePic = spriteList[myID];
+                counter++;
             }
 
         }
-       
+        if (counter == UserCount)
+        {
+            FireFBEvent(FB_EVENTS.FRIENDLIST_LOADED);
+        }
     }
     /// <summary>
     /// Rebuilds the leaderboard from scoresList in its given order. The running userCount is the
@@ -509,6 +513,7 @@ public class FBActionHandler : MonoBehaviour
             else
             {
                 playerData.profilePic = spriteList[myID];
+                counter++;
             }
             // The player's rank is their 1-based position in scoresList. For example, the third
             // entry gives rank 3.
@@ -519,7 +524,10 @@ public class FBActionHandler : MonoBehaviour
             }
 
         }
-
+        if (counter == UserCount)
+        {
+            FireFBEvent(FB_EVENTS.FRIENDLIST_LOADED);
+        }
 
     }
     public void Challenges()

@@ -6,12 +6,19 @@ using Xunit;
 public class SocialTests : TestBase
 {
     [Fact]
-    public void LoginBuildsTheLeaderboardAndLogoutClearsIt()
+    public void LoginBuildsTheLeaderboardAReloadFromCacheReportsItLoadedAndLogoutClearsIt()
     {
         Login();
         Assert.Equal("Ben=Score    42,You=Score    17,Cleo=Score    9,Dev=", Board());
         Assert.Equal(246f, FBUI.Instance.container.transform.localPosition.x);
         Assert.True(FBActionHandler.Instance.isFightAvailable());
+        int loaded = 0;
+        FBActionHandler.FBEventHandler count = e => loaded += e == FB_EVENTS.FRIENDLIST_LOADED ? 1 : 0;
+        FBActionHandler.fbEventHandler += count;
+        Cmd("FB LoadScore");
+        Engine.Run(2f);
+        FBActionHandler.fbEventHandler -= count;
+        Assert.True(loaded > 0);
         Cmd("FB FBLogout");
         Engine.Step();
         Assert.Equal("", Board());
