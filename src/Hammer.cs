@@ -23,7 +23,7 @@ public class Hammer : MonoBehaviour {
 	/// Pin hits left before Reset runs, while the big hammer is on or time runs at the slowdown's
 	/// 0.7 speed or slower.
 	/// </summary>
-	int bigHammerFound = 6;
+	int hitsBeforeReset = 6;
 	bool notHere = false;
 	Vector3 initRotation;
 	Vector3 initPosition;
@@ -116,7 +116,7 @@ public class Hammer : MonoBehaviour {
 			RaycastHit hit;
 			// Casts down from the second child to place the shadow on the first surface under the
 			// hammer, up to 5 units.
-			if (Physics.Raycast (transform.GetChild (1).transform.position, -Vector3.up, out hit, 5f, layerMask)) {
+			if (Physics.Raycast (transform.GetChild (1).position, -Vector3.up, out hit, 5f, layerMask)) {
 				shadow.transform.localPosition = hit.point;
 			}
 		}
@@ -142,12 +142,11 @@ public class Hammer : MonoBehaviour {
 		if (info.gameObject.layer == LayerMask.NameToLayer ("Pin")) {
 			// The collider is turned off first so one pin scores only once.
 			info.GetComponent<Collider> ().enabled = false;
-			GameObject oooPin = info.gameObject;
 			if (info.gameObject.tag == "Pin") {
-				Vector3 localPos = oooPin.transform.position;
+				Vector3 localPos = info.transform.position;
 				if (PinManager.gPlayMode == GamePlayMode.NONSTOP) {
 					localPos.y = -0.7f;
-					LeanTween.moveY (oooPin, -Random.Range (0.65f, 0.72f), 0.08f);
+					LeanTween.moveY (info.gameObject, -Random.Range (0.65f, 0.72f), 0.08f);
 				}
 				else if (PinManager.gPlayMode == GamePlayMode.MIX) {
 					localPos.y = 1.7f;
@@ -193,7 +192,7 @@ public class Hammer : MonoBehaviour {
 			info.transform.GetChild (0).gameObject.SetActive (false);
 			GameObject pop = Instantiate<GameObject> (PinManager.Instance.starParticle);
 			pop.SetActive (true);
-			pop.transform.localPosition = info.gameObject.transform.localPosition;
+			pop.transform.localPosition = info.transform.localPosition;
 			Destroy (pop,4);
 			isHitted = true;
 			hitBy = HitBy.STAR;
@@ -205,7 +204,7 @@ public class Hammer : MonoBehaviour {
 			SoundManager.Instance.PlaySound (SoundManager.Instance.lifeCollect);
 			GameObject pop = Instantiate<GameObject> (PinManager.Instance.lifeParticle);
 			pop.SetActive (true);
-			pop.transform.localPosition = info.gameObject.transform.localPosition;
+			pop.transform.localPosition = info.transform.localPosition;
 			Destroy (pop,2);
 			isHitted = true;
 			hitBy = HitBy.LIFE;
@@ -235,7 +234,7 @@ public class Hammer : MonoBehaviour {
 			gotPowerup = true;
 			GameObject pop = Instantiate<GameObject> (PinManager.Instance.pwParticle);
 			pop.SetActive (true);
-			pop.transform.localPosition = info.gameObject.transform.localPosition;
+			pop.transform.localPosition = info.transform.localPosition;
 			Destroy (pop,2);
 			SoundManager.Instance.PlaySound (SoundManager.Instance.slowdown);
 		}
@@ -250,16 +249,16 @@ public class Hammer : MonoBehaviour {
 			if (hitBy == HitBy.PIN) {
 				Manager.ScoreIncreaseEvent ();
 				if (bigHammer) {
-					bigHammerFound--;
-					if (bigHammerFound <= 0) {
+					hitsBeforeReset--;
+					if (hitsBeforeReset <= 0) {
 						Invoke ("Reset", 0.05f);
 					}
 				}
 				// Slowed time also uses up the countdown, so a slowdown ends after a few pin hits
 				// and not only after its timer.
 				if (Time.timeScale <= 0.7f) {
-					bigHammerFound--;
-					if (bigHammerFound <= 0) {
+					hitsBeforeReset--;
+					if (hitsBeforeReset <= 0) {
 						Invoke ("Reset", 0.05f);
 					}
 				}
@@ -285,7 +284,7 @@ public class Hammer : MonoBehaviour {
 				lifeUI.SetActive (true);
 				lifeUI.GetComponent<ZoomAnim> ().enabled = true;
 				lifeUI.GetComponent<ZoomAnim> ().PlayAnim ();
-				lifeUI.transform.localScale = new Vector3 (1, 1, 1);
+				lifeUI.transform.localScale = Vector3.one;
 				lifeUI.transform.localPosition = new Vector2(-275f,464f);
 			}
 		} else {
@@ -296,9 +295,9 @@ public class Hammer : MonoBehaviour {
 	}
 	void PlayLifeAnimation () {
 		lifeUI.GetComponent<ZoomAnim> ().enabled = false;
-		lifeUI.transform.localScale = new Vector3(1f,1f,1f);
+		lifeUI.transform.localScale = Vector3.one;
 		lifeUI.transform.localPosition = new Vector2(-275f,464f);
-		LeanTween.moveLocal (lifeUI,new Vector3(0f,0f,0), 0.3f).setEaseOutBack().setOnComplete(delegate (object success){
+		LeanTween.moveLocal (lifeUI,Vector3.zero, 0.3f).setEaseOutBack().setOnComplete(delegate (object success){
 			SoundManager.Instance.PlaySound(SoundManager.Instance.heartbeat);
 		});
 		lifeUI.GetComponent<Animator> ().SetTrigger ("PlayAnim");
@@ -344,7 +343,7 @@ public class Hammer : MonoBehaviour {
 		// The pins slide off, then jump back to the origin and spawning starts again only when the
 		// tween ends.
 		LeanTween.moveLocalY (PinManager.Instance.gameObject, -6f, 0.25f).setOnComplete (delegate(object success) {
-			PinManager.Instance.gameObject.transform.localPosition = new Vector3(0f,0f,0f);
+			PinManager.Instance.transform.localPosition = Vector3.zero;
 			PinManager.Instance.canProduce = true;
 			foreach (GameObject ob in PinManager.Instance.holeList) {
 				ob.SetActive (false);
@@ -385,13 +384,13 @@ public class Hammer : MonoBehaviour {
 	}
 	void Reset () {
 		bigHammer = false;
-		bigHammerFound = 6;
+		hitsBeforeReset = 6;
 		if (Time.timeScale < 1) {
 			Invoke ("ResetTimeGradually", 0.04f);
 		}
 		// Hides the big-hammer look and brings the hammer and shadow back to normal size.
-		Instance.gameObject.transform.GetChild (2).gameObject.SetActive (false);
-		Instance.gameObject.transform.GetChild (1).localScale = new Vector3 (0.7f, 0.55f, 0.85f);
+		Instance.transform.GetChild (2).gameObject.SetActive (false);
+		Instance.transform.GetChild (1).localScale = new Vector3 (0.7f, 0.55f, 0.85f);
 		shadow.transform.localScale = new Vector3 (5, 5, 1);
 		gotPowerup = false;
 	}
