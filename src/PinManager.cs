@@ -168,23 +168,23 @@ public class PinManager : MonoBehaviour
 				if (!canProduce)
 						return;
 
-				GameObject go2 = null;
-				if (listObs.TryGetValue (go, out go2)) {
-						go2.SetActive (true);
+				GameObject hole;
+				if (listObs.TryGetValue (go, out hole)) {
+						hole.SetActive (true);
 						// On the first frame past x = -1, mass 1 is switched to 2 and the object
 						// is raised by 2 units. Mass serves as a one-shot flag here, so the rise
 						// never repeats while the mass stays 2.
 						if (go.transform.position.x > -1 && go.GetComponent<Rigidbody> ().mass == 1) {
 								go.GetComponent<Rigidbody> ().mass = 2f;
-								LeanTween.moveLocalY (go.gameObject, go.transform.localPosition.y + 2, .2f);
+								LeanTween.moveLocalY (go, go.transform.localPosition.y + 2, .2f);
 						}
 						
 						// At mass 1 the hole follows the object fully; after the rise it follows
 						// on x only and keeps its own height.
 						if (go.GetComponent<Rigidbody> ().mass == 1)
-								go2.transform.localPosition = go.transform.localPosition;
+								hole.transform.localPosition = go.transform.localPosition;
 						else if (go.GetComponent<Rigidbody> ().mass == 2)
-								go2.transform.localPosition = new Vector3 (go.transform.localPosition.x, go2.transform.localPosition.y, go2.transform.localPosition.z);
+								hole.transform.localPosition = new Vector3 (go.transform.localPosition.x, hole.transform.localPosition.y, hole.transform.localPosition.z);
 				}
 		}
 
@@ -375,7 +375,7 @@ public class PinManager : MonoBehaviour
 										if (!listObs.ContainsKey (go))
 												listObs.Add (go, ObjectPool.Get.Object (holePrefs, transform, holeList));
 										go.transform.position = new Vector3 (-4f, -1.4f, -0.3f);
-										go.transform.GetChild(0).localPosition=new Vector3 (0f, 0, 0);
+										go.transform.GetChild(0).localPosition=Vector3.zero;
 								}
 								go.SetActive (true);
 								deltaTime = 0;//reset timer
