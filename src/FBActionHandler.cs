@@ -133,7 +133,7 @@ public class FBActionHandler : MonoBehaviour
                 Dictionary<string, object> sender = request["from"] as Dictionary<string, object>;
                 string fromName = sender["name"] as string;
                 string fromID = sender["id"] as string;
-                string obID = request["id"] as string;
+                string requestID = request["id"] as string;
                 if (request.ContainsKey("message"))
                 {
                     string message = request["message"] as string;
@@ -141,7 +141,7 @@ public class FBActionHandler : MonoBehaviour
                 // A second Graph call per request is needed because the list response does not
                 // carry the object field. The callback captures this iteration's locals, so each
                 // reply matches its own request.
-                FB.API(obID + "?fields=object,from", HttpMethod.GET, delegate (IGraphResult graphResult)
+                FB.API(requestID + "?fields=object,from", HttpMethod.GET, delegate (IGraphResult graphResult)
                {
                       if (graphResult.ResultDictionary.ContainsKey("object"))
                    {
@@ -157,13 +157,13 @@ public class FBActionHandler : MonoBehaviour
 
                            // The request is deleted before the notification is shown, so the same
                            // request is never listed again on a later fetch.
-                           FB.API(obID, HttpMethod.DELETE, delegate (IGraphResult myGraphresult)
+                           FB.API(requestID, HttpMethod.DELETE, delegate (IGraphResult deleteResult)
                            {
                                    // A failed delete leaves the request to be listed again, so it
                                    // is rewarded then and not now.
-                                   if (myGraphresult.Error != null)
+                                   if (deleteResult.Error != null)
                                        return;
-                                   FB.API(Util.GetPictureURL(fromID.ToString(), 128, 128), HttpMethod.GET, delegate (IGraphResult pictureResult)
+                                   FB.API(Util.GetPictureURL(fromID, 128, 128), HttpMethod.GET, delegate (IGraphResult pictureResult)
                                    {
                                        // If the sender's picture fails to load, the notification is
                                        // shown without it, since the request was already deleted.
@@ -175,8 +175,8 @@ public class FBActionHandler : MonoBehaviour
 
                                        // The rect must fit inside the texture, so this assumes the
                                        // returned picture is at least 128x128, the size asked for.
-                                       Sprite MyFriendPic = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), new Vector2(0, 0));
-                                       GiftNotification.Instance.ShowGiftNotif(fromName, MyFriendPic, starCount);
+                                       Sprite friendPic = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), Vector2.zero);
+                                       GiftNotification.Instance.ShowGiftNotif(fromName, friendPic, starCount);
 
                                      
                                    });                               
@@ -187,7 +187,7 @@ public class FBActionHandler : MonoBehaviour
                        }
                    } else
                    {
-                       FB.API(obID, HttpMethod.DELETE, delegate (IGraphResult myGraphresult)
+                       FB.API(requestID, HttpMethod.DELETE, delegate (IGraphResult deleteResult)
                        {
                        });
                    }
@@ -211,9 +211,9 @@ public class FBActionHandler : MonoBehaviour
         {
             return;
         }
-        object friendsH;
+        object friends;
 
-        if (result.ResultDictionary.TryGetValue("data", out friendsH))
+        if (result.ResultDictionary.TryGetValue("data", out friends))
         {
         }
     }
@@ -374,7 +374,7 @@ public class FBActionHandler : MonoBehaviour
         {
             DataFB dataFB = FBUI.Instance.container.transform.GetChild(i).GetComponent<DataFB>();
             // Only rows that already show a score are re-labelled, so blank score rows stay blank.
-            if (dataFB.scoreText.text.ToString() != string.Empty)
+            if (dataFB.scoreText.text != string.Empty)
                 dataFB.scoreText.text = Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.score)) + "    " + dataFB.score;
             if (dataFB.ID == FBManager.Instance.ID)
             {
@@ -402,12 +402,9 @@ public class FBActionHandler : MonoBehaviour
     {
         foreach (object score in FBManager.Instance.friendList)
         {
-            var entry = (Dictionary<string, object>)score as Dictionary<string, object>;
-            string myScore = "0";
-            string myName = string.Empty;
-            string myID = string.Empty;
-            myName = entry["name"].ToString();
-            myID = entry["id"].ToString();
+            var entry = (Dictionary<string, object>)score;
+            string myName = entry["name"].ToString();
+            string myID = entry["id"].ToString();
             if (scorePresent.ContainsKey(myID))
             {
                 continue;
@@ -418,7 +415,7 @@ public class FBActionHandler : MonoBehaviour
             FBPlayerData playerData = new FBPlayerData();
             playerData.id = myID;
             playerData.name = myName;
-            playerData.score = myScore;
+            playerData.score = "0";
             playerDataList.Add(playerData);
             scorePresent[myID] = playerData;
             if (!spriteList.ContainsKey(myID))
@@ -433,7 +430,7 @@ public class FBActionHandler : MonoBehaviour
                        {
                            if (pictureResult.Error == null)
                            {
-                               spriteList[myID] = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), new Vector2(0, 0));
+                               spriteList[myID] = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), Vector2.zero);
                                playerData.profilePic = spriteList[myID];
                            }
                            counter++;
@@ -474,14 +471,11 @@ public class FBActionHandler : MonoBehaviour
         foreach (object score in FBManager.Instance.scoresList)
         {
             userCount++;
-            var entry = (Dictionary<string, object>)score as Dictionary<string, object>;
-            string myScore = string.Empty;
-            string myName = string.Empty;
-            string myID = string.Empty;
+            var entry = (Dictionary<string, object>)score;
             var user = (Dictionary<string, object>)entry["user"];
-            myScore = entry["score"].ToString();
-            myName = user["name"].ToString();
-            myID = user["id"].ToString();
+            string myScore = entry["score"].ToString();
+            string myName = user["name"].ToString();
+            string myID = user["id"].ToString();
       
 
             FBPlayerData playerData = new FBPlayerData();
@@ -499,7 +493,7 @@ public class FBActionHandler : MonoBehaviour
                                   {
                                       if (pictureResult.Error == null)
                                       {
-                                          spriteList[myID] = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), new Vector2(0, 0));
+                                          spriteList[myID] = Sprite.Create(pictureResult.Texture, new Rect(0, 0, 128, 128), Vector2.zero);
                                           playerData.profilePic = spriteList[myID];
                                       }
 

@@ -440,6 +440,7 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
+        public static Vector2 zero => new(0, 0);
         public static implicit operator Vector3(Vector2 v) => new(v.x, v.y);
     }
 
