@@ -79,21 +79,21 @@ public class PurchaseAnim : MonoBehaviour {
 		int lastBalance = IStore.GetBalance ("vc");
 		IStore.Take ("vc", amount);
 		if(!main || !shadow){yield return null;}
-		int amountToGive = (amount > 25) ? amount / 25 : 1;
-		int i = amountToGive;
+		int amountToTake = (amount > 25) ? amount / 25 : 1;
+		int i = amountToTake;
 		if (main) { main.gameObject.SetActive (false); }
 		if (shadow) { shadow.gameObject.SetActive (true); }
 		while (i <= amount) {
-			lastBalance -= amountToGive;
+			lastBalance -= amountToTake;
 			if (shadow) { shadow.text = "" + lastBalance; }
 
 			yield return Wait.SP_04;
-			i = i + amountToGive;
+			i = i + amountToTake;
 		}
 		if (main) { main.gameObject.SetActive (true); }
 		if (shadow) { shadow.gameObject.SetActive (false); }
 		if (i > amount) {
-			if (shadow) { shadow.text = "" + (lastBalance - (amount - i + amountToGive)); }
+			if (shadow) { shadow.text = "" + (lastBalance - (amount - i + amountToTake)); }
 		}
 	}
 
@@ -118,15 +118,15 @@ public class PurchaseAnim : MonoBehaviour {
 	/// Store-side mirror of Give, taking the amount in steps of one twenty-fifth.
 	/// </summary>
 	IEnumerator Take (int amount) {
-		int amountToGive = (amount>25)? amount/25:1;
-		int i = amountToGive;
+		int amountToTake = (amount>25)? amount/25:1;
+		int i = amountToTake;
 		while (i <= amount) {
-			IStore.Take ("vc", amountToGive);
+			IStore.Take ("vc", amountToTake);
 			yield return Wait.SP_04;
-			i = i + amountToGive;
+			i = i + amountToTake;
 		}
 		if (i > amount) {
-			IStore.Take ("vc", amount - i + amountToGive);
+			IStore.Take ("vc", amount - i + amountToTake);
 		}
 	}
 }
