@@ -42,7 +42,7 @@ public class ShakeAnim : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 		anim.Play ();
 		yield return new WaitForSeconds (0.7f);
-		LeanTween.scale (gameObject, new Vector3 (1f, 1f, 1f), 0.1f);
+		LeanTween.scale (gameObject, Vector3.one, 0.1f);
 		transform.localPosition = Vector3.zero;
 		yield return null;
 	}
