@@ -11,7 +11,7 @@ public static class Program {
 		while ((l = Console.ReadLine ()) != null)
 			Run (l);
 	}
-	static string V (Vector3 v) {
+	static string Format (Vector3 v) {
 		return "(" + v.x.ToString ("0.##") + ", " + v.y.ToString ("0.##") + ", " + v.z.ToString ("0.##") + ")";
 	}
 	static void Texts (Transform t) {
@@ -43,7 +43,7 @@ public static class Program {
 			Engine.InstalledPackages.Add (w[1]);
 		else if (w[0] == "show" && w.Length > 1) {
 			Transform t = GameObject.Find (w[1]).transform;
-			string s = w[1] + ": position " + V (t.position) + ", angles " + V (t.eulerAngles) + ", scale " + V (t.localScale);
+			string s = w[1] + ": position " + Format (t.position) + ", angles " + Format (t.eulerAngles) + ", scale " + Format (t.localScale);
 			for (int i = 0; i < t.childCount; i++)
 				if (t.GetChild (i).gameObject.activeSelf)
 					s += "\n  " + t.GetChild (i).gameObject.name + " x " + t.GetChild (i).position.x.ToString ("0.##");

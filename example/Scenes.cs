@@ -27,11 +27,11 @@ public static class Scenes {
 	static void Build (Scene s) {
 		Roots.RemoveAll (r => !r);
 		if (s.name == "Splash")
-			O ("Splash").AddComponent<SwitchScene> ();
+			Make ("Splash").AddComponent<SwitchScene> ();
 		else if (s.name == "GamePlay")
 			GamePlay ();
 		else if (s.name == "Purchase") {
-			GameObject g = O ("Shop", null, false);
+			GameObject g = Make ("Shop", null, false);
 			PurchasePage p = g.AddComponent<PurchasePage> ();
 			p.UIStarBalance = Balance (g, out p.UIStarShadow);
 			GameObject wallet = p.UIStarBalance.transform.parent.gameObject;
@@ -39,32 +39,32 @@ public static class Scenes {
 			wallet.AddComponent<ShakeAnim> ().isScale = true;
 			g.SetActive (true);
 		} else if (s.name == "IncentiveWheel") {
-			GameObject g = O ("Bonus", null, false);
+			GameObject g = Make ("Bonus", null, false);
 			IncentiveWheel w = g.AddComponent<IncentiveWheel> ();
 			w.UIBalance = Balance (g, out w.UIBalanceShadow);
-			GameObject wheel = O ("Wheel", g.transform);
+			GameObject wheel = Make ("Wheel", g.transform);
 			wheel.AddComponent<Rigidbody2D> ();
 			wheel.AddComponent<RotateFortuneWheel> ();
 			g.SetActive (true);
 		}
 	}
 
-	static GameObject O (string n, Transform p = null, bool on = true) {
-		GameObject g = new GameObject (n);
-		if (p)
-			g.transform.SetParent (p);
+	static GameObject Make (string name, Transform parent = null, bool active = true) {
+		GameObject g = new GameObject (name);
+		if (parent)
+			g.transform.SetParent (parent);
 		else
 			Roots.Add (g);
-		g.SetActive (on);
+		g.SetActive (active);
 		return g;
 	}
-	static GameObject P (GameObject g, float x, float y) {
+	static GameObject Place (GameObject g, float x, float y) {
 		g.transform.localPosition = new Vector3 (x, y, 0);
 		return g;
 	}
-	static Text T (string n, Transform p, string s = "", bool on = true) {
-		Text t = O (n, p, on).AddComponent<Text> ();
-		t.text = s;
+	static Text Label (string name, Transform parent, string text = "", bool active = true) {
+		Text t = Make (name, parent, active).AddComponent<Text> ();
+		t.text = text;
 		return t;
 	}
 	static GameObject Box (GameObject g, float w, float h, bool trigger) {
@@ -75,17 +75,17 @@ public static class Scenes {
 	}
 	// The balance and its shadow under one "Wallet", which PurchaseAnim never hides.
 	static Text Balance (GameObject g, out Text shadow) {
-		Transform w = O ("Wallet", g.transform).transform;
-		shadow = T ("BalanceShadow", w, "", false);
-		return T ("Balance", w);
+		Transform w = Make ("Wallet", g.transform).transform;
+		shadow = Label ("BalanceShadow", w, "", false);
+		return Label ("Balance", w);
 	}
 	// A prefab: child 0 with a variant per platform, child 1 with a child; a body unless layer is null.
 	static GameObject Item (string n, string layer, string tag = "Untagged") {
-		GameObject g = O (n, null, false);
-		Transform c = O ("Body", g.transform).transform;
-		O ("V0", c);
-		O ("V1", c);
-		O ("Shard", O ("Bits", g.transform).transform);
+		GameObject g = Make (n, null, false);
+		Transform c = Make ("Body", g.transform).transform;
+		Make ("V0", c);
+		Make ("V1", c);
+		Make ("Shard", Make ("Bits", g.transform).transform);
 		if (layer != null) {
 			g.tag = tag;
 			g.layer = LayerMask.NameToLayer (layer);
@@ -96,7 +96,7 @@ public static class Scenes {
 	}
 
 	static void Root () {
-		GameObject r = O ("FB", null, false);
+		GameObject r = Make ("FB", null, false);
 		Transform t = r.transform;
 		FBActionHandler f = r.AddComponent<FBActionHandler> ();
 		f.fbAppId = "1234567890";
@@ -111,52 +111,52 @@ public static class Scenes {
 		foreach (FieldInfo fi in typeof (SoundManager).GetFields ())
 			if (fi.FieldType == typeof (AudioClip))
 				fi.SetValue (sm, new AudioClip { name = fi.Name });
-		GameObject u = O ("FBUI", t);
+		GameObject u = Make ("FBUI", t);
 		FBUI ui = u.AddComponent<FBUI> ();
-		ui.loadingIcon = O ("Loading", u.transform, false);
-		ui.connectButton = O ("Connect", u.transform);
-		T ("ConnectLabel", ui.connectButton.transform, "Connect");
-		ui.container = O ("Board", u.transform);
-		GameObject row = O ("Row", O ("Prefabs", t, false).transform);
+		ui.loadingIcon = Make ("Loading", u.transform, false);
+		ui.connectButton = Make ("Connect", u.transform);
+		Label ("ConnectLabel", ui.connectButton.transform, "Connect");
+		ui.container = Make ("Board", u.transform);
+		GameObject row = Make ("Row", Make ("Prefabs", t, false).transform);
 		DataFB d = row.AddComponent<DataFB> ();
-		d.userName = T ("Player", row.transform);
-		d.scoreText = T ("Points", row.transform);
-		d.picture = O ("Picture", row.transform).AddComponent<Image> ();
+		d.userName = Label ("Player", row.transform);
+		d.scoreText = Label ("Points", row.transform);
+		d.picture = Make ("Picture", row.transform).AddComponent<Image> ();
 		ui.rowPrefab = row;
-		GameObject gn = O ("Gift", t);
+		GameObject gn = Make ("Gift", t);
 		GiftNotification gift = gn.AddComponent<GiftNotification> ();
-		gift.panel = O ("GiftPanel", gn.transform, false);
-		gift.fromName = T ("GiftFrom", gift.panel.transform);
-		gift.amount = T ("GiftAmount", gift.panel.transform);
-		gift.picture = O ("GiftPicture", gift.panel.transform).AddComponent<Image> ();
-		GameObject nn = O ("Notify", t);
+		gift.panel = Make ("GiftPanel", gn.transform, false);
+		gift.fromName = Label ("GiftFrom", gift.panel.transform);
+		gift.amount = Label ("GiftAmount", gift.panel.transform);
+		gift.picture = Make ("GiftPicture", gift.panel.transform).AddComponent<Image> ();
+		GameObject nn = Make ("Notify", t);
 		Notify nf = nn.AddComponent<Notify> ();
-		nf.popup = O ("Popup", nn.transform, false);
-		nf.title = T ("PopupTitle", nf.popup.transform);
-		nf.message = T ("PopupMessage", nf.popup.transform);
+		nf.popup = Make ("Popup", nn.transform, false);
+		nf.title = Label ("PopupTitle", nf.popup.transform);
+		nf.message = Label ("PopupMessage", nf.popup.transform);
 		r.SetActive (true);
 	}
 
 	static void GamePlay () {
-		GameObject st = O ("Stage", null, false), cam = O ("Camera", null, false), pm = O ("PinManager", null, false), arm = O ("HammerArm", null, false);
-		GameObject h = P (O ("Hammer", arm.transform), 0, 2), sk = O ("Skins", h.transform);
+		GameObject st = Make ("Stage", null, false), cam = Make ("Camera", null, false), pm = Make ("PinManager", null, false), arm = Make ("HammerArm", null, false);
+		GameObject h = Place (Make ("Hammer", arm.transform), 0, 2), sk = Make ("Skins", h.transform);
 		Transform s = st.transform;
 		st.AddComponent<Manager> ();
 		ScoreHandler sh = st.AddComponent<ScoreHandler> ();
-		sh.star = T ("Stars", s);
-		sh.starShadow = T ("StarsShadow", s, "", false);
+		sh.star = Label ("Stars", s);
+		sh.starShadow = Label ("StarsShadow", s, "", false);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera> ();
 		cam.AddComponent<CameraShake> ();
-		GameObject plat = O ("Platform", s), sd = O ("Shadow", s);
+		GameObject plat = Make ("Platform", s), sd = Make ("Shadow", s);
 		for (int i = 0; i < 2; i++) {
-			O ("Sky" + i, cam.transform);
-			O ("Skin" + i, sk.transform);
-			O ("Shadow" + i, sd.transform);
-			Box (P (O ("Top", O ("Table" + i, plat.transform).transform), 0, -0.5f), 20, 0.6f, false).layer = LayerMask.NameToLayer ("Platform");
+			Make ("Sky" + i, cam.transform);
+			Make ("Skin" + i, sk.transform);
+			Make ("Shadow" + i, sd.transform);
+			Box (Place (Make ("Top", Make ("Table" + i, plat.transform).transform), 0, -0.5f), 20, 0.6f, false).layer = LayerMask.NameToLayer ("Platform");
 		}
 		sd.transform.localScale = new Vector3 (5, 5, 1);
-		Box (P (O ("Landing", s), 2, 0.2f), 1, 1, true).AddComponent<TutorialCollider> ();
+		Box (Place (Make ("Landing", s), 2, 0.2f), 1, 1, true).AddComponent<TutorialCollider> ();
 
 		PinManager p = pm.AddComponent<PinManager> ();
 		p.platform = plat;
@@ -169,38 +169,38 @@ public static class Scenes {
 		p.pwPrefs = Item ("Slowmo", "Powerup");
 		p.lifePrefs = Item ("Heart", "Life");
 		p.holePrefs = Item ("Hole", null);
-		p.starParticle = O ("StarPop", null, false);
-		p.pwParticle = O ("SlowmoPop", null, false);
-		p.lifeParticle = O ("HeartPop", null, false);
-		p.bombExplosion = O ("Blast", s, false);
-		p.hitParticle = O ("Sparks", s, false);
-		p.tapHand = O ("TapHand", s, false);
-		p.dontTapHand = O ("DontTapHand", s, false);
-		p.modeName = T ("Mode", s);
-		p.ps1 = O ("Glow1", s).AddComponent<Renderer> ();
-		p.ps2 = O ("Glow2", s).AddComponent<Renderer> ();
-		p.lightSrc = O ("Light", s).transform;
+		p.starParticle = Make ("StarPop", null, false);
+		p.pwParticle = Make ("SlowmoPop", null, false);
+		p.lifeParticle = Make ("HeartPop", null, false);
+		p.bombExplosion = Make ("Blast", s, false);
+		p.hitParticle = Make ("Sparks", s, false);
+		p.tapHand = Make ("TapHand", s, false);
+		p.dontTapHand = Make ("DontTapHand", s, false);
+		p.modeName = Label ("Mode", s);
+		p.ps1 = Make ("Glow1", s).AddComponent<Renderer> ();
+		p.ps2 = Make ("Glow2", s).AddComponent<Renderer> ();
+		p.lightSrc = Make ("Light", s).transform;
 		p.particleColor = new Color[] { Color.white, new Color (1, 0.5f, 0) };
 
-		P (arm, 2, 0);
-		O ("Head", h.transform);
-		O ("Big", h.transform, false);
+		Place (arm, 2, 0);
+		Make ("Head", h.transform);
+		Make ("Big", h.transform, false);
 		Box (h, 1, 1, true);
 		Hammer hm = h.AddComponent<Hammer> ();
 		hm.hammerAnimator = h.AddComponent<Animator> ();
 		h.AddComponent<HammerClip> ();
 		hm.shadow = sd;
 		hm.hitParticle = p.hitParticle;
-		hm.lifeUI = O ("LifeUI", s, false);
+		hm.lifeUI = Make ("LifeUI", s, false);
 		hm.lifeUI.AddComponent<ZoomAnim> ();
 		hm.lifeUI.AddComponent<Animator> ();
 		hm.layerMask = LayerMask.GetMask ("Platform");
-		hm.whackBroken = O ("Broken", s, false).transform;
-		O ("Image", O ("Canvas", hm.whackBroken).transform).AddComponent<Image> ();
-		hm.brokenSprite = O ("Crack", s, false);
+		hm.whackBroken = Make ("Broken", s, false).transform;
+		Make ("Image", Make ("Canvas", hm.whackBroken).transform).AddComponent<Image> ();
+		hm.brokenSprite = Make ("Crack", s, false);
 		hm.brokenSprite.AddComponent<SpriteRenderer> ();
-		hm.pe = O ("Dust", s, false).AddComponent<ParticleEffects> ();
-		O ("Puff", hm.pe.transform);
+		hm.pe = Make ("Dust", s, false).AddComponent<ParticleEffects> ();
+		Make ("Puff", hm.pe.transform);
 		hm.cameraOb = cam;
 		st.SetActive (true);
 		cam.SetActive (true);
