@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static List<Object> pending = new();
         internal static List<(Object o, double at)> timed = new();
         internal static List<(MonoBehaviour b, string m, double at)> invokes = new();
-        internal static List<Coroutine> cos = new();
+        internal static List<Coroutine> coroutines = new();
         internal static double now;
         internal static long frame;
         static bool press;
@@ -38,7 +38,7 @@ namespace UnityEngine
             Time.deltaTime = 0.02f * Time.timeScale;
             now += Time.deltaTime;
             Time.time = (float)now;
-            foreach (var b in Mbs())
+            foreach (var b in Behaviours())
             {
                 if (b.on && !b.started)
                 {
@@ -46,23 +46,23 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             }
-            foreach (var b in Mbs())
+            foreach (var b in Behaviours())
                 if (b.on && b.started)
                     Call(b, "FixedUpdate");
             Physics.Step();
-            foreach (var b in Mbs())
+            foreach (var b in Behaviours())
                 if (b.on && b.started)
                     Call(b, "Update");
-            foreach (var c in cos.ToArray())
+            foreach (var c in coroutines.ToArray())
             {
                 if (c.done)
                     continue;
-                if (!c.b || c.b.epoch != c.ep || !c.b.gameObject.activeInHierarchy)
+                if (!c.owner || c.owner.epoch != c.epoch || !c.owner.gameObject.activeInHierarchy)
                 {
                     c.done = true;
-                    cos.Remove(c);
+                    coroutines.Remove(c);
                 }
-                else if (frame >= c.frame && (c.w is WaitForSeconds ? Due(c.until) : !(c.w is Coroutine o) || o.done))
+                else if (frame >= c.frame && (c.yielded is WaitForSeconds ? Due(c.until) : !(c.yielded is Coroutine o) || o.done))
                     Advance(c);
             }
             foreach (var i in invokes.ToArray())
@@ -85,19 +85,19 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.ToArray())
-                if (!g.transform.p)
+                if (!g.transform.parentTransform)
                     Kill(g);
             objects.Clear();
             pending.Clear();
             timed.Clear();
             invokes.Clear();
-            cos.Clear();
+            coroutines.Clear();
             Physics.touching.Clear();
             now = frame = 0;
             Time.time = Time.deltaTime = 0;
             Time.timeScale = 1;
             Input.down = press = false;
-            PlayerPrefs.p.Clear();
+            PlayerPrefs.values.Clear();
             SceneManager.active = new Scene { name = "" };
             SceneManager.load = null;
             InstalledPackages.Clear();
@@ -106,7 +106,7 @@ namespace UnityEngine
 
         static bool Due(double at) => now >= at - 1e-6;
 
-        static List<MonoBehaviour> Mbs() => objects.SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Behaviours() => objects.SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList();
 
         internal static List<T> Comps<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToList();
 
@@ -173,7 +173,7 @@ namespace UnityEngine
                         Kill(c);
                 foreach (var k in g.transform.kids.ToArray())
                     Kill(k.gameObject);
-                g.transform.p?.kids.Remove(g.transform);
+                g.transform.parentTransform?.kids.Remove(g.transform);
                 g.transform.dead = true;
                 objects.Remove(g);
             }
@@ -191,24 +191,24 @@ namespace UnityEngine
 
         internal static void Advance(Coroutine c)
         {
-            while (c.st.Count > 0)
+            while (c.stack.Count > 0)
             {
-                var e = c.st.Peek();
+                var e = c.stack.Peek();
                 if (!e.MoveNext())
-                    c.st.Pop();
+                    c.stack.Pop();
                 else if (e.Current is IEnumerator n)
-                    c.st.Push(n);
+                    c.stack.Push(n);
                 else
                 {
-                    c.w = e.Current;
+                    c.yielded = e.Current;
                     c.frame = frame + 1;
-                    if (c.w is WaitForSeconds s)
-                        c.until = now + s.t;
+                    if (c.yielded is WaitForSeconds s)
+                        c.until = now + s.seconds;
                     return;
                 }
             }
             c.done = true;
-            cos.Remove(c);
+            coroutines.Remove(c);
         }
     }
 
@@ -263,7 +263,7 @@ namespace UnityEngine
             foreach (var k in a.kids)
             {
                 var t = Clone(k.gameObject, map).transform;
-                t.p = b;
+                t.parentTransform = b;
                 b.kids.Add(t);
             }
             return g;
@@ -316,7 +316,7 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
         public bool activeSelf => self;
-        public bool activeInHierarchy => self && !dead && (!transform.p || transform.p.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => self && !dead && (!transform.parentTransform || transform.parentTransform.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
@@ -362,14 +362,14 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool en = true;
+        bool isEnabled = true;
 
         public bool enabled
         {
-            get => en;
+            get => isEnabled;
             set
             {
-                en = value;
+                isEnabled = value;
                 if (this is MonoBehaviour b)
                     Engine.Toggle(b);
             }
@@ -380,9 +380,9 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            var c = new Coroutine { b = this, ep = epoch };
-            c.st.Push(routine);
-            Engine.cos.Add(c);
+            var c = new Coroutine { owner = this, epoch = epoch };
+            c.stack.Push(routine);
+            Engine.coroutines.Add(c);
             Engine.Advance(c);
             return c;
         }
@@ -392,10 +392,10 @@ namespace UnityEngine
 
     public class Coroutine
     {
-        internal MonoBehaviour b;
-        internal int ep;
-        internal Stack<IEnumerator> st = new();
-        internal object w;
+        internal MonoBehaviour owner;
+        internal int epoch;
+        internal Stack<IEnumerator> stack = new();
+        internal object yielded;
         internal double until;
         internal long frame;
         internal bool done;
@@ -403,30 +403,30 @@ namespace UnityEngine
 
     public class WaitForSeconds
     {
-        internal float t;
-        public WaitForSeconds(float seconds) => t = seconds;
+        internal float seconds;
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     public enum Space { World, Self }
 
     public class Transform : Component
     {
-        internal Transform p;
+        internal Transform parentTransform;
         internal List<Transform> kids = new();
         public Vector3 localPosition { get; set; }
         public Vector3 localEulerAngles { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Transform parent { get => p; set => SetParent(value); }
+        public Transform parent { get => parentTransform; set => SetParent(value); }
         public int childCount => kids.Count;
         public Transform GetChild(int i) => kids[i];
-        public Vector3 position { get => p ? p.position + localPosition : localPosition; set => localPosition = p ? value - p.position : value; }
-        public Vector3 eulerAngles { get => p ? p.eulerAngles + localEulerAngles : localEulerAngles; set => localEulerAngles = p ? value - p.eulerAngles : value; }
+        public Vector3 position { get => parentTransform ? parentTransform.position + localPosition : localPosition; set => localPosition = parentTransform ? value - parentTransform.position : value; }
+        public Vector3 eulerAngles { get => parentTransform ? parentTransform.eulerAngles + localEulerAngles : localEulerAngles; set => localEulerAngles = parentTransform ? value - parentTransform.eulerAngles : value; }
         public void Translate(Vector3 v, Space s = Space.Self) => localPosition += v;
 
         public void SetParent(Transform t)
         {
-            p?.kids.Remove(this);
-            p = t;
+            parentTransform?.kids.Remove(this);
+            parentTransform = t;
             t?.kids.Add(this);
             Engine.Refresh(go);
         }
@@ -504,10 +504,10 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random r = new();
-        public static void InitState(int seed) => r = new System.Random(seed);
-        public static int Range(int min, int max) => max <= min ? min : r.Next(min, max);
-        public static float Range(float min, float max) => min + (float)r.NextDouble() * (max - min);
+        static System.Random generator = new();
+        public static void InitState(int seed) => generator = new System.Random(seed);
+        public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
+        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
     }
 
     public static class Input
@@ -518,10 +518,10 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        internal static Dictionary<string, int> p = new();
-        public static int GetInt(string key, int defaultValue = 0) => p.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetInt(string key, int value) => p[key] = value;
-        public static void DeleteAll() => p.Clear();
+        internal static Dictionary<string, int> values = new();
+        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) ? v : defaultValue;
+        public static void SetInt(string key, int value) => values[key] = value;
+        public static void DeleteAll() => values.Clear();
     }
 
     public static class Debug

@@ -7,8 +7,8 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        Dictionary<string, Color> c = new();
-        public void SetColor(string n, Color v) => c[n] = v;
+        Dictionary<string, Color> colors = new();
+        public void SetColor(string name, Color value) => colors[name] = value;
     }
 
     public class Renderer : Component
@@ -29,12 +29,12 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        Dictionary<int, bool> p = new();
+        Dictionary<int, bool> triggers = new();
         public static int StringToHash(string name) => name.Aggregate(17, (h, c) => h * 31 + c);
-        public void SetTrigger(int id) => p[id] = true;
+        public void SetTrigger(int id) => triggers[id] = true;
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => p[id] = false;
-        public bool GetBool(int id) => p.TryGetValue(id, out var v) && v;
+        public void ResetTrigger(int id) => triggers[id] = false;
+        public bool GetBool(int id) => triggers.TryGetValue(id, out var v) && v;
     }
 
     public class Animation : Behaviour
@@ -94,17 +94,17 @@ namespace UnityEngine
 
     public class AndroidJavaObject
     {
-        internal object v;
+        internal object value;
 
         public T GetStatic<T>(string fieldName) => (T)(object)new AndroidJavaObject();
-        public T Get<T>(string fieldName) => (T)v;
-        public void Dispose() => v = null;
+        public T Get<T>(string fieldName) => (T)value;
+        public void Dispose() => value = null;
 
         public T Call<T>(string methodName, params object[] args) => (T)(methodName switch
         {
-            "getInstalledPackages" => new AndroidJavaObject { v = Engine.InstalledPackages.ToList() },
-            "size" => ((List<string>)v).Count,
-            "get" => new AndroidJavaObject { v = ((List<string>)v)[(int)args[0]] },
+            "getInstalledPackages" => new AndroidJavaObject { value = Engine.InstalledPackages.ToList() },
+            "size" => ((List<string>)value).Count,
+            "get" => new AndroidJavaObject { value = ((List<string>)value)[(int)args[0]] },
             _ => (object)new AndroidJavaObject()
         });
     }
@@ -151,7 +151,7 @@ namespace UnityEngine.SceneManagement
             if (load == null)
                 return;
             foreach (var g in Engine.objects.ToArray())
-                if (!g.transform.p && !g.kept)
+                if (!g.transform.parentTransform && !g.kept)
                     Engine.Kill(g);
             active = new Scene { name = load };
             load = null;
