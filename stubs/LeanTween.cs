@@ -6,11 +6,11 @@ public class LTDescr
 {
     internal GameObject go;
     internal int prop;
-    internal bool on;
+    internal bool started;
     internal float delay, time;
-    internal double t;
+    internal double elapsed;
     internal Vector3 from, to;
-    internal System.Action<object> done;
+    internal System.Action<object> onComplete;
 
     public LTDescr setDelay(float d)
     {
@@ -22,7 +22,7 @@ public class LTDescr
 
     public LTDescr setOnComplete(System.Action<object> a)
     {
-        done = a;
+        onComplete = a;
         return this;
     }
 
@@ -31,30 +31,30 @@ public class LTDescr
 
 public static class LeanTween
 {
-    const float N = float.NaN;
-    static LTRunner r;
+    const float Untouched = float.NaN;
+    static LTRunner runner;
 
-    static List<LTDescr> L => (r != null ? r : r = new GameObject("~LeanTween").AddComponent<LTRunner>()).list;
+    static List<LTDescr> Tweens => (runner != null ? runner : runner = new GameObject("~LeanTween").AddComponent<LTRunner>()).list;
 
     // prop: 0 localScale, 1 position, 2 localPosition, 3 localEulerAngles (by), -1 none; NaN: untouched.
     static LTDescr Add(GameObject go, int prop, Vector3 to, float time)
     {
         var d = new LTDescr { go = go, prop = prop, to = to, time = time };
-        L.Add(d);
-        d.go = go ?? r.gameObject;
+        Tweens.Add(d);
+        d.go = go ?? runner.gameObject;
         return d;
     }
 
     public static LTDescr scale(GameObject go, Vector3 to, float time) => Add(go, 0, to, time);
-    public static LTDescr moveX(GameObject go, float x, float time) => Add(go, 1, new Vector3(x, N, N), time);
-    public static LTDescr moveY(GameObject go, float y, float time) => Add(go, 1, new Vector3(N, y, N), time);
-    public static LTDescr moveLocalY(GameObject go, float y, float time) => Add(go, 2, new Vector3(N, y, N), time);
+    public static LTDescr moveX(GameObject go, float x, float time) => Add(go, 1, new Vector3(x, Untouched, Untouched), time);
+    public static LTDescr moveY(GameObject go, float y, float time) => Add(go, 1, new Vector3(Untouched, y, Untouched), time);
+    public static LTDescr moveLocalY(GameObject go, float y, float time) => Add(go, 2, new Vector3(Untouched, y, Untouched), time);
     public static LTDescr moveLocal(GameObject go, Vector3 to, float time) => Add(go, 2, to, time);
     public static LTDescr rotateAround(GameObject go, Vector3 axis, float degrees, float time) => Add(go, 3, axis * degrees, time);
     public static LTDescr delayedCall(float time, System.Action a) => Add(null, -1, Vector3.zero, time).setOnComplete(a);
 
     // Nothing resumes, so pausing drops.
-    public static void pause(GameObject go) => L.RemoveAll(d => d.go == go);
+    public static void pause(GameObject go) => Tweens.RemoveAll(d => d.go == go);
 }
 
 class LTRunner : MonoBehaviour
@@ -73,19 +73,19 @@ class LTRunner : MonoBehaviour
         {
             if (d.go == null)
                 list.Remove(d);
-            if (d.go == null || (d.t += Time.deltaTime) + 1e-4 < d.delay)
+            if (d.go == null || (d.elapsed += Time.deltaTime) + 1e-4 < d.delay)
                 continue;
             var tr = d.go.transform;
             var c = d.prop < 0 ? d.to : Get(tr, d.prop);
-            if (!d.on)
+            if (!d.started)
             {
-                d.on = true;
+                d.started = true;
                 d.from = c;
                 if (d.prop == 3)
                     d.to += c;
             }
-            bool end = d.t + 1e-4 >= d.delay + d.time;
-            var v = end ? d.to : d.from + (d.to - d.from) * (float)System.Math.Max((d.t - d.delay) / d.time, 0);
+            bool end = d.elapsed + 1e-4 >= d.delay + d.time;
+            var v = end ? d.to : d.from + (d.to - d.from) * (float)System.Math.Max((d.elapsed - d.delay) / d.time, 0);
             v = new Vector3(Pick(d.to.x, v.x, c.x), Pick(d.to.y, v.y, c.y), Pick(d.to.z, v.z, c.z));
             if (d.prop == 0)
                 tr.localScale = v;
@@ -98,7 +98,7 @@ class LTRunner : MonoBehaviour
             if (!end)
                 continue;
             list.Remove(d);
-            d.done?.Invoke(null);
+            d.onComplete?.Invoke(null);
         }
     }
 }
