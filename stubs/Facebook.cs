@@ -47,14 +47,14 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        static D G = new D();
-        static FBRunner r;
+        static D graph = new D();
+        static FBRunner runner;
 
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 
         public static void LoadGraph(string json)
         {
-            G = (D)Json.Deserialize(json);
+            graph = (D)Json.Deserialize(json);
             LogOut();
         }
 
@@ -66,7 +66,7 @@ namespace Facebook.Unity
 
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
 
-        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback) => Answer(callback, () => IsLoggedIn ? Graph(query.TrimStart('/').Split('?'), method) : Ok(null, "no access token"));
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback) => Answer(callback, () => IsLoggedIn ? Graph(query.TrimStart('/').Split('?'), method) : Reply(null, "no access token"));
 
         public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) => Answer(callback, () => Dialog("Share dialog: " + contentURL + " " + contentTitle + " " + contentDescription));
 
@@ -75,7 +75,7 @@ namespace Facebook.Unity
         static Result Dialog(string line)
         {
             Console.WriteLine(line);
-            return Ok(new D());
+            return Reply(new D());
         }
 
         static void LogIn(IEnumerable<string> asked, FacebookDelegate<ILoginResult> cb) => Answer(cb, () =>
@@ -83,10 +83,10 @@ namespace Facebook.Unity
             var t = AccessToken.CurrentAccessToken ?? new AccessToken { UserId = (string)Node("me")["id"], Permissions = new string[0] };
             t.Permissions = t.Permissions.Union(asked).ToList();
             AccessToken.CurrentAccessToken = t;
-            return Ok(new D { ["user_id"] = t.UserId });
+            return Reply(new D { ["user_id"] = t.UserId });
         });
 
-        static D Node(string path) => (D)G[path];
+        static D Node(string path) => (D)graph[path];
 
         static Result Graph(string[] q, HttpMethod method)
         {
@@ -95,15 +95,15 @@ namespace Facebook.Unity
             var ok = new D { ["success"] = true };
             if (method == HttpMethod.DELETE)
             {
-                bool hit = G.Remove(p);
-                foreach (var n in G.Values.OfType<D>())
+                bool hit = graph.Remove(p);
+                foreach (var n in graph.Values.OfType<D>())
                     hit |= n.GetValueOrDefault("data") is List<object> l && l.RemoveAll(i => Equals(((D)i).GetValueOrDefault("id"), p)) > 0;
-                return Ok(ok, hit ? null : "unknown path " + p);
+                return Reply(ok, hit ? null : "unknown path " + p);
             }
             if (method == HttpMethod.POST)
             {
                 if (p != "me/scores")
-                    return Ok(null, "cannot post " + p);
+                    return Reply(null, "cannot post " + p);
                 var l = (List<object>)Node("app/scores")["data"];
                 var id = AccessToken.CurrentAccessToken.UserId;
                 var e = l.Cast<D>().FirstOrDefault(x => Equals(((D)x["user"])["id"], id));
@@ -111,14 +111,14 @@ namespace Facebook.Unity
                     l.Add(e = new D { ["user"] = new D { ["id"] = id, ["name"] = Node("me")["name"] } });
                 e["score"] = (long)arg("score");
                 l.Sort((a, b) => Convert.ToDouble(((D)b)["score"]).CompareTo(Convert.ToDouble(((D)a)["score"])));
-                return Ok(ok);
+                return Reply(ok);
             }
             if (p.EndsWith("/picture"))
-                return Ok(new D(), null, new Texture2D(arg("width"), arg("height")));
-            return G.ContainsKey(p) ? Ok(G[p]) : Ok(null, "unknown path " + p);
+                return Reply(new D(), null, new Texture2D(arg("width"), arg("height")));
+            return graph.ContainsKey(p) ? Reply(graph[p]) : Reply(null, "unknown path " + p);
         }
 
-        static Result Ok(object body, string error = null, Texture2D texture = null)
+        static Result Reply(object body, string error = null, Texture2D texture = null)
         {
             var raw = Json.Serialize(error == null ? body : new D { ["error"] = error });
             return new Result { Error = error, RawResult = raw, ResultDictionary = (D)Json.Deserialize(raw), Texture = texture };
@@ -126,15 +126,15 @@ namespace Facebook.Unity
 
         static void Answer<T>(FacebookDelegate<T> cb, Func<Result> f) where T : IResult
         {
-            var res = Application.internetReachability == NetworkReachability.NotReachable ? Ok(null, "network unreachable") : f();
+            var res = Application.internetReachability == NetworkReachability.NotReachable ? Reply(null, "network unreachable") : f();
             Later(() => cb?.Invoke((T)(object)res));
         }
 
         static void Later(Action a)
         {
-            if (r == null)
-                r = new GameObject("~Facebook").AddComponent<FBRunner>();
-            r.queue.Add(a);
+            if (runner == null)
+                runner = new GameObject("~Facebook").AddComponent<FBRunner>();
+            runner.queue.Add(a);
         }
     }
 
