@@ -3,13 +3,13 @@ using System.Collections;
 
 // Plays the hammer's hit clip as Unity's Animator would: a drop onto the pins' line, then the clip's event.
 public class HammerClip : MonoBehaviour {
-	Animator a;
+	Animator animator;
 	void Start () {
-		a = GetComponent<Animator> ();
+		animator = GetComponent<Animator> ();
 	}
 	void Update () {
-		if (a.GetBool (Hammer.HAMMER_HIT_KEY)) {
-			a.ResetTrigger (Hammer.HAMMER_HIT_KEY);
+		if (animator.GetBool (Hammer.HAMMER_HIT_KEY)) {
+			animator.ResetTrigger (Hammer.HAMMER_HIT_KEY);
 			StartCoroutine (Hit ());
 		}
 	}
