@@ -78,7 +78,7 @@ namespace Facebook.Unity
             return Reply(new D());
         }
 
-        static void LogIn(IEnumerable<string> asked, FacebookDelegate<ILoginResult> cb) => Answer(cb, () =>
+        static void LogIn(IEnumerable<string> asked, FacebookDelegate<ILoginResult> callback) => Answer(callback, () =>
         {
             var t = AccessToken.CurrentAccessToken ?? new AccessToken { UserId = (string)Node("me")["id"], Permissions = new string[0] };
             t.Permissions = t.Permissions.Union(asked).ToList();
@@ -88,22 +88,22 @@ namespace Facebook.Unity
 
         static D Node(string path) => (D)graph[path];
 
-        static Result Graph(string[] q, HttpMethod method)
+        static Result Graph(string[] query, HttpMethod method)
         {
-            string p = q[0];
-            Func<string, int> arg = k => int.Parse(q[1].Split('&').Select(a => a.Split('=')).First(a => a[0] == k)[1]);
+            string path = query[0];
+            Func<string, int> arg = k => int.Parse(query[1].Split('&').Select(a => a.Split('=')).First(a => a[0] == k)[1]);
             var ok = new D { ["success"] = true };
             if (method == HttpMethod.DELETE)
             {
-                bool hit = graph.Remove(p);
+                bool hit = graph.Remove(path);
                 foreach (var n in graph.Values.OfType<D>())
-                    hit |= n.GetValueOrDefault("data") is List<object> l && l.RemoveAll(i => Equals(((D)i).GetValueOrDefault("id"), p)) > 0;
-                return Reply(ok, hit ? null : "unknown path " + p);
+                    hit |= n.GetValueOrDefault("data") is List<object> l && l.RemoveAll(i => Equals(((D)i).GetValueOrDefault("id"), path)) > 0;
+                return Reply(ok, hit ? null : "unknown path " + path);
             }
             if (method == HttpMethod.POST)
             {
-                if (p != "me/scores")
-                    return Reply(null, "cannot post " + p);
+                if (path != "me/scores")
+                    return Reply(null, "cannot post " + path);
                 var l = (List<object>)Node("app/scores")["data"];
                 var id = AccessToken.CurrentAccessToken.UserId;
                 var e = l.Cast<D>().FirstOrDefault(x => Equals(((D)x["user"])["id"], id));
@@ -113,9 +113,9 @@ namespace Facebook.Unity
                 l.Sort((a, b) => Convert.ToDouble(((D)b)["score"]).CompareTo(Convert.ToDouble(((D)a)["score"])));
                 return Reply(ok);
             }
-            if (p.EndsWith("/picture"))
+            if (path.EndsWith("/picture"))
                 return Reply(new D(), null, new Texture2D(arg("width"), arg("height")));
-            return graph.ContainsKey(p) ? Reply(graph[p]) : Reply(null, "unknown path " + p);
+            return graph.ContainsKey(path) ? Reply(graph[path]) : Reply(null, "unknown path " + path);
         }
 
         static Result Reply(object body, string error = null, Texture2D texture = null)
@@ -124,10 +124,10 @@ namespace Facebook.Unity
             return new Result { Error = error, RawResult = raw, ResultDictionary = (D)Json.Deserialize(raw), Texture = texture };
         }
 
-        static void Answer<T>(FacebookDelegate<T> cb, Func<Result> f) where T : IResult
+        static void Answer<T>(FacebookDelegate<T> callback, Func<Result> reply) where T : IResult
         {
-            var res = Application.internetReachability == NetworkReachability.NotReachable ? Reply(null, "network unreachable") : f();
-            Later(() => cb?.Invoke((T)(object)res));
+            var res = Application.internetReachability == NetworkReachability.NotReachable ? Reply(null, "network unreachable") : reply();
+            Later(() => callback?.Invoke((T)(object)res));
         }
 
         static void Later(Action a)
